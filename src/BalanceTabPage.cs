@@ -24,6 +24,11 @@ namespace NorlaVik
             InitializeComponent();
         }
 
+        public BalanceTabPage(EventHandler OnBtClick) : this()
+        {
+            _bt.Click += OnBtClick;
+        }
+
         public void AddCtrl(Control ctrl)
         {
             _tlp02.SuspendLayout();
@@ -42,7 +47,7 @@ namespace NorlaVik
             _tlp02.RowStyles.Add(new RowStyle(SizeType.Absolute, 60));
             _tlp02.Controls.Add(_lbEmpty, 0, _tlp02.RowCount - 1);
 
-            _tlp02.ResumeLayout(false);
+            _tlp02.ResumeLayout(true);
         }
 
         protected void _InitCtrlTlp01()
