@@ -158,7 +158,7 @@ namespace NorlaVik
         // "구분,offset,cnt" 구간. 목록 끝을 넘으면 거기까지.
         protected IEnumerable<byte[]> _Slice(string s, List<차트인포> ls, params string[] arg)
         {
-            string? s구분 = arg?.FirstOrDefault(s1 => s1.Contains(s));
+            string? s구분 = arg.FirstOrDefault(s1 => s1.Contains(s));
             if (s구분 is null) return Enumerable.Empty<byte[]>();
 
             string[] spl_cnt = s구분.Split(',');

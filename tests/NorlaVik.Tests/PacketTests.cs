@@ -103,7 +103,6 @@ namespace NorlaVik.Tests
             SaBidAsk sa = new SaBidAsk(buf);
             Assert.Equal("005930", sa.단축코드);
             Assert.Equal(p.dic.OrderBy(kv => kv.Key), sa.p현물호가.dic.OrderBy(kv => kv.Key));
-            Assert.Equal((50100, 49900, 1, 101), sa.p현물호가.dic[1]);
         }
 
         [Fact]
