@@ -44,7 +44,7 @@ namespace NorlaVik
        protected Label                    _lbRank   = new Label()   ;
        protected List<Label>              _lsLbs    = new List<Label>();
 
-        public BalanceCtrl() => InitializeComponent();
+        public BalanceCtrl() : this(null!, null!) { }
 
         public BalanceCtrl(List<차트인포> lsd, List<차트인포> lsm, params object[] arg)
         {
@@ -156,7 +156,7 @@ namespace NorlaVik
         {
             var  d =  _CreateChart("ChartDay", "ChartAreaDay", "ChartSeriesDay");
            (_pChartDay     , _pChartAreaDay     , _pChartSeriesDay     , _dtDay     )  = d;
-            if(lsd is null) return;
+            lsd ??= new List<차트인포>();   // 일봉이 없어도 월봉 차트는 만든다.
             _dtDay.Rows.Clear();
             foreach (차트인포 p in lsd)
             {

@@ -6,6 +6,7 @@
  
 *******************************************************************/
 using System;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -15,7 +16,7 @@ namespace NorlaVik
     public class GuestTcpClient
     {
         // 포트사용
-        protected const int  _iPort = 26504;
+        protected int        _iPort = 26504;
 
         // 활성화 상태
         protected bool             _bRunning      ;
@@ -107,6 +108,7 @@ namespace NorlaVik
         public void Start(int port)
         {
             if (_bRunning) return;
+            _iPort = port;
             if (!_Connect()) return;
 
             lock (_lock)
@@ -176,6 +178,7 @@ namespace NorlaVik
                 catch (SocketException ex)
                 {
                     _SocketException(ex);
+                    _CloseTcpClient();
                     return false;
                 }
             }
@@ -197,23 +200,32 @@ namespace NorlaVik
         // 스레드 함수
         protected void _StreamReadThread()
         {
+            // Stop 이 필드를 비우고 닫아도 이 스레드는 제 것으로 읽는다. (닫히면 예외로 끝)
+            NetworkStream? pStream = _pStream;
+            Socket?        pSocket = _pTcpClient?.Client;
             try
             {
                 byte[] ackBuf = new byte[1400];
                 for (; ; )
                 {
-                    if (null == _pStream)
+                    if (null == _pStream || null == pStream || null == pSocket)
                         break;
 
-                    if (!_pStream.DataAvailable)
+                    if (!pStream.DataAvailable)
                     {
+                        // 읽을 것 없이 읽기가 되면 서버가 끊은 것
+                        if (pSocket.Poll(0, SelectMode.SelectRead) && 0 == pSocket.Available) break;
                         // 데이터없으면 쉬자
                        Thread.Sleep(100);
                         continue;
                     }
 
                     Array.Clear(ackBuf, 0, ackBuf.Length);
-                    int iRead = _pStream.Read(ackBuf, 0, ackBuf.Length);
+                    // 응답은 1400 바이트 한 덩이. 나뉘어 와도 다 모은다.
+                    int iRead = 0, iLen;
+                    while (iRead < ackBuf.Length && (iLen = pStream.Read(ackBuf, iRead, ackBuf.Length - iRead)) > 0)
+                        iRead += iLen;
+                    if (iRead < ackBuf.Length) break;   // 다 받기 전에 서버가 끊었다.
                     PacketHeader? p = null;
                     PacketIds id   = PacketHeader.ParsePacketID(ackBuf);
                     switch (id)
@@ -264,6 +276,10 @@ namespace NorlaVik
             catch (ThreadInterruptedException ex)
             {
                 Console.WriteLine(ex);
+            }
+            catch (Exception ex) when (ex is ObjectDisposedException || ex is IOException)
+            {
+                // Stop 이 닫았거나 연결이 끊겼다.
             }
             finally
             {

@@ -121,9 +121,9 @@ namespace NorlaVik
             _dicSpotMaster.TryGetValue(단축코드, out SpotMaster? pMaster);
 
             var ls    = p현물차트.ls일;
-            var iIdx  = ls[0].l거래량 != 0 ? 0 : 1;            // 09시 시작시, 가장 최근 종가는 거래량이 0이다.
+            var iIdx  = ls[0].l거래량 != 0 || ls.Count == 1 ? 0 : 1;            // 09시 시작시, 가장 최근 종가는 거래량이 0이다.
             var p     = ls[iIdx];
-            var iPrev = ls[iIdx + 1].i종가;
+            var iPrev = iIdx + 1 < ls.Count ? ls[iIdx + 1].i종가 : p.i시가;      // 신규 상장은 전일이 없어 시가를 기준으로
             string 색(int i가격) => i가격 == iPrev ? "black" : i가격 > iPrev ? "red" : "blue";
             string 업종 = pMaster is null ? "" : p시가총액.시장 == "코스피" ? SpotMaster.거래소업종코드(pMaster.i업종중분류)
                                                                             : SpotMaster.코스닥업종코드(pMaster.i업종중분류);

@@ -128,6 +128,12 @@ namespace NorlaVik
             i제조업구분 = p.i제조업구분      ;
             i업종중분류= p.i업종중분류       ;
             NXT     = p.NXT                ;
+            상장일   = p.상장일             ;
+            dbname  = p.dbname             ;
+            market  = p.market             ;
+            i전일종가 = p.i전일종가          ;
+            l전일거래량 = p.l전일거래량      ;
+            l자본금  = p.l자본금            ;
         }
 
         public SpotMaster Clone()
@@ -276,6 +282,7 @@ namespace NorlaVik
                 string[] spl_cnt = s구분.Split(',');
                 if(spl_cnt is not null && spl_cnt.Length >= 2)   offset = int.Parse(spl_cnt[1]);
                 if(spl_cnt is not null && spl_cnt.Length >= 3)   cnt    = int.Parse(spl_cnt[2]);
+                cnt = Math.Max(0, Math.Min(cnt, ls일.Count - offset));    // 목록 끝을 넘으면 거기까지
                 ls일_len               = BitConverter.GetBytes((UInt16)cnt); 
                 iPacket               += sizeof(UInt16);
                 ls일_src               = new List<byte[]>();

@@ -352,7 +352,7 @@ namespace NorlaVik
             for (int i = 0; i < pSeries.Points.Count; i++)
             {
                 var ptDay = pSeries.Points[i];
-                pSeries.ToolTip = ptDay.ToString();
+                ptDay.ToolTip = ptDay.ToString();
                 pSeriesVolume.Points[i].Color = ptDay.YValues[3] > ptDay.YValues[2] ? Color.Red : Color.Blue;
             }
         }
@@ -405,11 +405,11 @@ namespace NorlaVik
                 _lsLvInfos.Add(lv);
             }
 
-            var iIdx = ls[0].l거래량 != 0 ? 0 : 1;            // 09시 시작시, 가장 최근 종가는 거래량이 0이다.
+            var iIdx = ls[0].l거래량 != 0 || ls.Count == 1 ? 0 : 1;            // 09시 시작시, 가장 최근 종가는 거래량이 0이다.
 
             var p = ls[iIdx];
-            var iPrev = ls[iIdx + 1].i종가;
-            var lVolumePrev = ls[iIdx + 1].l거래량;
+            var iPrev = iIdx + 1 < ls.Count ? ls[iIdx + 1].i종가 : p.i시가;           // 신규 상장은 전일이 없어 시가를 기준으로
+            var lVolumePrev = iIdx + 1 < ls.Count ? ls[iIdx + 1].l거래량 : 0;
             var iVariance종가 = p.i종가 - iPrev;
             string strV = iVariance종가 == 0 ? "" : iVariance종가 > 0 ? "+" : "";
             string strVolumeRate = $"{strV}{_ChangeRate(p.i종가, iPrev):F2}%";
@@ -843,10 +843,10 @@ namespace NorlaVik
                 ch.TextAlign = HorizontalAlignment.Right;
             }
 
-            var iIdx = ls[0].l거래량 != 0 ? 0 : 1;            // 09시 시작시, 가장 최근 종가는 거래량이 0이다.
+            var iIdx = ls[0].l거래량 != 0 || ls.Count == 1 ? 0 : 1;            // 09시 시작시, 가장 최근 종가는 거래량이 0이다.
 
             var p = ls[iIdx];
-            var i전일종가 = ls[iIdx + 1].i종가;
+            var i전일종가 = iIdx + 1 < ls.Count ? ls[iIdx + 1].i종가 : p.i시가;      // 신규 상장은 전일이 없어 시가를 기준으로
 
             // 매도호가
             for (int i = p현물호가.dic.Count; i >= 1; i--)

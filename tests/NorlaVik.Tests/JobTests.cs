@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
@@ -69,6 +71,35 @@ namespace NorlaVik.Tests
         }
 
         [Fact]
+        public void GuestTcpClient_OnTheGivenPort_ReadsASplitAnswerWhole_AndEndsWhenTheServerCloses()
+        {
+            TcpListener pListener = new TcpListener(IPAddress.Loopback, 0);
+            pListener.Start();
+            List<PacketHeader> ls = new List<PacketHeader>();
+            GuestTcpClient pClient = new GuestTcpClient(p => { lock (ls) ls.Add(p); });
+            try
+            {
+                pClient.Start(((IPEndPoint)pListener.LocalEndpoint).Port);
+                Assert.True(pListener.Pending());
+                using (TcpClient pServer = pListener.AcceptTcpClient())
+                {
+                    현물호가 p = new 현물호가();
+                    for (int k = 1; k <= 10; k++) p.dic[k] = (50000 + 100 * k, 50000 - 100 * k, k, 100 + k);
+                    byte[] arSa = new byte[1400];
+                    SaBidAsk.Packet(arSa, PacketIds.SA_BIDASK_01, "005930", p);
+                    pServer.GetStream().Write(arSa, 0, 100);     // 한 응답이 두 번에 나뉘어 온다.
+                    Thread.Sleep(300);
+                    pServer.GetStream().Write(arSa, 100, 1300);
+                    _Wait(() => false, 1);
+                    lock (ls) Assert.Equal(p.dic.OrderBy(kv => kv.Key), Assert.IsType<SaBidAsk>(Assert.Single(ls)).p현물호가.dic.OrderBy(kv => kv.Key));
+                }
+                _Wait(() => false, 1);
+                Assert.False(pClient.Stop());      // 서버가 끊자 읽기를 마쳤다.
+            }
+            finally { pClient.Stop(); pListener.Stop(); }
+        }
+
+        [Fact]
         public void 조회_AddsOneRowPerStock_InMarketCapOrder()
         {
             _WithServer((f, ls종목) =>
@@ -86,6 +117,12 @@ namespace NorlaVik.Tests
                     Assert.Equal($"{p.p현물차트.ls일[1].i종가:N0}", lsText[3]);
                     Assert.Equal(시가총액.조백억(p.p시가총액.l시가총액), lsText[11]);
                 }
+
+                // 일봉이 없어도 월봉은 그리고, 빈 생성자도 차트 둘과 버튼을 둔다.
+                BalanceCtrl p월봉만 = new BalanceCtrl(1, new List<string>(), null!, ls종목[0].p현물차트.ls월.Take(3).ToList(), null);
+                Assert.Equal(3, p월봉만.Controls.OfType<Chart>().Single(c => c.Name == "ChartMonth").Series[0].Points.Count);
+                BalanceCtrl p빈 = new BalanceCtrl();
+                Assert.Equal((2, 1), (p빈.Controls.OfType<Chart>().Count(), p빈.Controls.OfType<Button>().Count()));
             });
         }
 
@@ -114,6 +151,16 @@ namespace NorlaVik.Tests
                 ListView lv투자주체 = _All(page).OfType<ListView>().Single(lv => lv.Name == "투자주체");
                 Assert.Equal(20, lv투자주체.Items.Count);
                 Assert.Equal($"{p.p투자주체.ls일[0].i외국인순매수:N0}", lv투자주체.Items[0].SubItems[4].Text);
+
+                // 신규 상장 : 일봉이 하나뿐이면 (거래량이 있든 없든) 그 시가를 전일종가 삼아 연다.
+                foreach (long l거래량 in new[] { 100L, 0L })
+                {
+                    현물차트 p신규 = new 현물차트 { 종목명 = "신규" };
+                    p신규.ls일.Add(new 차트인포 { 일자 = "20261211", i시가 = 10000, i고가 = 10500, i저가 = 9900, i종가 = 10200, l거래량 = l거래량 });
+                    page = new StockItemInfoTabPage("999999", p신규, p.p시가총액, p.p현물호가, new 투자주체());
+                    Assert.Equal("10,000", _All(page).OfType<ListView>().Single(lv => lv.Name == "LvInfo1").Items[0].SubItems[1].Text);
+                    Assert.Equal(20, _All(page).OfType<ListView>().Single(lv => lv.Name == "_lvBidAsk").Items.Count);
+                }
             });
         }
     }

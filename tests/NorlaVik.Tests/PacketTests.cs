@@ -116,6 +116,10 @@ namespace NorlaVik.Tests
             SaWhoBuySell sa = new SaWhoBuySell(buf);
             Assert.Equal(("005930", "삼성전자", 20), (sa.단축코드, sa.p투자주체.종목명, sa.p투자주체.ls일.Count));
             Assert.Equal(p.ls일.Take(20).Select(x => x.GetBytes()), sa.p투자주체.ls일.Select(x => x.GetBytes()));
+
+            // 수를 주지 않거나 남은 것보다 많이 달라면 목록 끝까지
+            SaWhoBuySell.Packet(buf, PacketIds.SA_WHOBUYSELL_01, "005930", p, "005930", "일,25");
+            Assert.Equal(p.ls일.Skip(25).Select(x => x.GetBytes()), new SaWhoBuySell(buf).p투자주체.ls일.Select(x => x.GetBytes()));
         }
 
         [Fact]
