@@ -113,7 +113,7 @@ namespace NorlaVik.MarketServer
             if (295 <= iId && iId <= 305)
                 return SaBidAsk.Packet(arSa, id + 11, arg[0], p종목?.p현물호가 ?? new 현물호가());
             if (317 <= iId && iId <= 327)     // 없는 종목은 0 개
-                return SaWhoBuySell.Packet(arSa, id + 11, arg[0], p종목?.p투자주체 ?? new 투자주체 { 종목명 = "" }, p종목 is null ? new string[0] : arg);
+                return SaWhoBuySell.Packet(arSa, id + 11, arg[0], p종목?.p투자주체 ?? new 투자주체 { 종목명 = "" }, arg);
             return 0;
         }
     }
