@@ -29,7 +29,7 @@ namespace NorlaVik
 
         
 
-        // ch007 : CQ_SPOTMASTER_GUEST
+        // CQ_SPOTMASTER_GUEST
         public void Cq현물마스터(PacketIds id)
         {
             if (null == _pStream || null == _arCqBuf || _arCqBuf.Length==0) return;
@@ -40,7 +40,7 @@ namespace NorlaVik
                 _pStream.Write(_arCqBuf, 0, iPacket);
 		}
 		
-        // ch010: CQ_MARKT_TOP
+        // CQ_MARKETTOP
         public void Cq시가총액(PacketIds id, int cnt)
         {
             if (null == _pStream || null == _arCqBuf || _arCqBuf.Length==0) return;
@@ -51,7 +51,7 @@ namespace NorlaVik
                 _pStream.Write(_arCqBuf, 0, iPacket);
 		}
 
-        // ch010: CQ_MARKT_TOP_CHART, CQ_SPOT_CHART
+        // CQ_MARKETTOP_CHART, CQ_SPOTCHART
         public void Cq시가총액차트(PacketIds id, params string[] arg)
         {
             if (null == _pStream || null == _arCqBuf || _arCqBuf.Length==0) return;
@@ -63,7 +63,7 @@ namespace NorlaVik
 
         }
 
-        // ch010: CQ_SPOT_CHART
+        // CQ_SPOTCHART
         public void Cq현물차트(PacketIds id, params string[] arg)
         {
             if (null == _pStream || null == _arCqBuf || _arCqBuf.Length==0) return;
@@ -74,7 +74,7 @@ namespace NorlaVik
                 _pStream.Write(_arCqBuf, 0, iPacket);
         }
         
-        // ch012: CQ_BID_ASK
+        // CQ_BIDASK
         public void Cq현물호가(PacketIds id, params string[] arg)
         {
             if (null == _pStream || null == _arCqBuf || _arCqBuf.Length==0) return;
@@ -85,7 +85,7 @@ namespace NorlaVik
                 _pStream.Write(_arCqBuf, 0, iPacket);
         }
         
-        // ch012: CQ_BID_ASK
+        // CQ_WHOBUYSELL
         public void Cq투자주체(PacketIds id, params string[] arg)
         {
             if (null == _pStream || null == _arCqBuf || _arCqBuf.Length==0) return;
@@ -246,17 +246,17 @@ namespace NorlaVik
                                                 p = new SaSpotChart(ackBuf); break;
                     }
 
-                    if(150 <= (int)id && (int)id <= 294) // 150~294 차트
+                    if(PacketIds.SA_SPOTCHART_DAY01 <= id && id <= PacketIds.SA_SPOTCHART_01MEND) // 차트
                     {
                                                 p = new SaSpotChart(ackBuf);
                     }
-                    else if(306 <= (int)id && (int)id <= 316) // 306~316
+                    else if(PacketIds.SA_BIDASK_01 <= id && id <= PacketIds.SA_BIDASK_END)
                     {
-                                                p = new SaBidAsk(ackBuf);;
+                                                p = new SaBidAsk(ackBuf);
                     }
-                    else if(328 <= (int)id && (int)id <= 338) // 328~338
+                    else if(PacketIds.SA_WHOBUYSELL_01 <= id && id <= PacketIds.SA_WHOBUYSELL_END)
                     {
-                                                p = new SaWhoBuySell(ackBuf);;
+                                                p = new SaWhoBuySell(ackBuf);
                     }
 
 
