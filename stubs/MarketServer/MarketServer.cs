@@ -86,8 +86,7 @@ namespace NorlaVik.MarketServer
         // 요청 하나에 답을 arSa 에 쓰고 그 길이를 돌려준다. (답하지 않는 요청은 0)
         static int _Answer(byte[] arCq, byte[] arSa, List<종목> ls종목)
         {
-            PacketIds id  = PacketHeader.ParsePacketID(arCq);
-            int       iId = (int)id;
+            PacketIds id = PacketHeader.ParsePacketID(arCq);
 
             if (id == PacketIds.CQ_SPOTMASTER_GUEST01 || id == PacketIds.CQ_SPOTMASTER_GUEST02)
             {
@@ -106,14 +105,14 @@ namespace NorlaVik.MarketServer
             현물차트 p현물차트 = p종목?.p현물차트 ?? new 현물차트();
             if (id == PacketIds.CQ_MARKETTOP_CHART)
                 return SaSpotChart.Packet(arSa, PacketIds.SA_MARKETTOP_CHART, arg[0], p현물차트, arg);
-            if ((129 <= iId && iId <= 149) || (171 <= iId && iId <= 191))     // 일봉, 월봉
-                return SaSpotChart.Packet(arSa, id + 21, arg[0], p현물차트, arg);
-            if (213 <= iId && iId <= 253)                                      // 1분봉
-                return SaSpotChart.Packet(arSa, id + 41, arg[0], p현물차트, arg);
-            if (295 <= iId && iId <= 305)
-                return SaBidAsk.Packet(arSa, id + 11, arg[0], p종목?.p현물호가 ?? new 현물호가());
-            if (317 <= iId && iId <= 327)     // 없는 종목은 0 개
-                return SaWhoBuySell.Packet(arSa, id + 11, arg[0], p종목?.p투자주체 ?? new 투자주체 { 종목명 = "" }, arg);
+            if ((PacketIds.CQ_SPOTCHART_DAY01 <= id && id <= PacketIds.CQ_SPOTCHART_DAYEND) || (PacketIds.CQ_SPOTCHART_MON01 <= id && id <= PacketIds.CQ_SPOTCHART_MONEND))
+                return SaSpotChart.Packet(arSa, id + (PacketIds.SA_SPOTCHART_DAY01 - PacketIds.CQ_SPOTCHART_DAY01), arg[0], p현물차트, arg);
+            if (PacketIds.CQ_SPOTCHART_01M01 <= id && id <= PacketIds.CQ_SPOTCHART_01MEND)
+                return SaSpotChart.Packet(arSa, id + (PacketIds.SA_SPOTCHART_01M01 - PacketIds.CQ_SPOTCHART_01M01), arg[0], p현물차트, arg);
+            if (PacketIds.CQ_BIDASK_01 <= id && id <= PacketIds.CQ_BIDASK_END)
+                return SaBidAsk.Packet(arSa, id + (PacketIds.SA_BIDASK_01 - PacketIds.CQ_BIDASK_01), arg[0], p종목?.p현물호가 ?? new 현물호가());
+            if (PacketIds.CQ_WHOBUYSELL_01 <= id && id <= PacketIds.CQ_WHOBUYSELL_END)     // 없는 종목은 0 개
+                return SaWhoBuySell.Packet(arSa, id + (PacketIds.SA_WHOBUYSELL_01 - PacketIds.CQ_WHOBUYSELL_01), arg[0], p종목?.p투자주체 ?? new 투자주체 { 종목명 = "" }, arg);
             return 0;
         }
     }
