@@ -154,8 +154,7 @@ namespace NorlaVik
         // chart 도화지에 그리기.
         protected void _InitChart(List<차트인포> lsd, List<차트인포> lsm)
         {
-            var  d =  _CreateChart("ChartDay", "ChartAreaDay", "ChartSeriesDay");
-           (_pChartDay     , _pChartAreaDay     , _pChartSeriesDay     , _dtDay     )  = d;
+           (_pChartDay     , _pChartAreaDay     , _pChartSeriesDay     , _dtDay     )  = _CreateChart("ChartDay", "ChartAreaDay", "ChartSeriesDay");
             lsd ??= new List<차트인포>();   // 일봉이 없어도 월봉 차트는 만든다.
             _dtDay.Rows.Clear();
             foreach (차트인포 p in lsd)
@@ -171,8 +170,7 @@ namespace NorlaVik
             }
             _pChartDay.DataBind();
 
-             d =  _CreateChart("ChartMonth", "ChartAreaMonth", "ChartSeriesMonth");
-            (_pChartMonth   , _pChartAreaMonth   , _pChartSeriesMonth   , _dtMonth   )  = d;
+            (_pChartMonth   , _pChartAreaMonth   , _pChartSeriesMonth   , _dtMonth   )  = _CreateChart("ChartMonth", "ChartAreaMonth", "ChartSeriesMonth");
             if(lsm is null) return;
             _dtMonth.Rows.Clear();
             foreach (차트인포 p in lsm)
@@ -210,12 +208,12 @@ namespace NorlaVik
             series.YValueType = ChartValueType.Int32;
             series.YValueMembers = "저가, 고가, 시가, 종가";
 
-            Chart dotLineChart = new Chart();
-            dotLineChart.BeginInit();
-            dotLineChart.Dock = DockStyle.Fill;
-            dotLineChart.Name = chartname;  // chart 이름
-            dotLineChart.ChartAreas.Add(chartArea);
-            dotLineChart.Series.Add(series);
+            Chart chart = new Chart();
+            chart.BeginInit();
+            chart.Dock = DockStyle.Fill;
+            chart.Name = chartname;  // chart 이름
+            chart.ChartAreas.Add(chartArea);
+            chart.Series.Add(series);
 
             // excel db.
             System.Data.DataTable dataTable = new System.Data.DataTable();
@@ -225,12 +223,12 @@ namespace NorlaVik
             dataTable.Columns.Add("종가", typeof(Int32));
             dataTable.Columns.Add("거래량", typeof(Int64));
             dataTable.Columns.Add("일자").Unique = true;
-            dotLineChart.DataSource = dataTable;
-            dotLineChart.DataBind();
+            chart.DataSource = dataTable;
+            chart.DataBind();
 
-            dotLineChart.EndInit();
+            chart.EndInit();
 
-            return (dotLineChart, chartArea, series, dataTable);
+            return (chart, chartArea, series, dataTable);
         }
 
         // 버튼 초기화

@@ -172,7 +172,7 @@ namespace NorlaVik
             label.Dock = DockStyle.Fill;
             label.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             label.AutoSize = true;
-            label.Font = new System.Drawing.Font("굴림", fontsize + 0.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(129)));
+            label.Font = new System.Drawing.Font("굴림", fontsize + 0.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 129);
 
             _tlp01.Controls.Add(label, c, r);
 
