@@ -218,7 +218,6 @@ namespace NorlaVik
             pChartArea.AxisX.Enabled = AxisEnabled.False;
             pChartArea.AxisY.Enabled = AxisEnabled.False;
             pChartArea.AxisY.IsStartedFromZero = false;
-            pChartArea.AxisY.IsStartedFromZero = false;
 
             // Series
             Series pSeries = new();
@@ -351,9 +350,9 @@ namespace NorlaVik
 
             for (int i = 0; i < pSeries.Points.Count; i++)
             {
-                var ptDay = pSeries.Points[i];
-                ptDay.ToolTip = ptDay.ToString();
-                pSeriesVolume.Points[i].Color = ptDay.YValues[3] > ptDay.YValues[2] ? Color.Red : Color.Blue;
+                var pt = pSeries.Points[i];
+                pt.ToolTip = pt.ToString();
+                pSeriesVolume.Points[i].Color = pt.YValues[3] > pt.YValues[2] ? Color.Red : Color.Blue;
             }
         }
 
@@ -412,11 +411,11 @@ namespace NorlaVik
             var lVolumePrev = iIdx + 1 < ls.Count ? ls[iIdx + 1].l거래량 : 0;
             var iVariance종가 = p.i종가 - iPrev;
             string strV = iVariance종가 == 0 ? "" : iVariance종가 > 0 ? "+" : "";
-            string strVolumeRate = $"{strV}{_ChangeRate(p.i종가, iPrev):F2}%";
+            string strChangeRate = $"{strV}{_ChangeRate(p.i종가, iPrev):F2}%";
             Color c = iVariance종가 == 0 ? Color.Black : iVariance종가 > 0 ? Color.Red : Color.Blue;
-            _lsLvInfos[0].AddItem("현재가", $"{p.i종가:N0}({strVolumeRate})", c);
+            _lsLvInfos[0].AddItem("현재가", $"{p.i종가:N0}({strChangeRate})", c);
             _lsLvInfos[0].AddItem("전일대비", $"{(iVariance종가 == 0 ? "" : iVariance종가 > 0 ? "▲" : "▼")} {strV}{iVariance종가:N0}", c);
-            _lsLvInfos[0].AddItem("등락율", strVolumeRate, c);
+            _lsLvInfos[0].AddItem("등락율", strChangeRate, c);
             strV = p.i시가 == iPrev ? "" : p.i시가 > iPrev ? "+" : "";
             c = p.i시가 == iPrev ? Color.Black : p.i시가 > iPrev ? Color.Red : Color.Blue;
             _lsLvInfos[0].AddItem("시가", $"{p.i시가:N0}({strV}{_ChangeRate(p.i시가, iPrev):F2}%)", c);
