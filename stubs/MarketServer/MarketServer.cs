@@ -105,8 +105,10 @@ namespace NorlaVik.MarketServer
             현물차트 p현물차트 = p종목?.p현물차트 ?? new 현물차트();
             if (id == PacketIds.CQ_MARKETTOP_CHART)
                 return SaSpotChart.Packet(arSa, PacketIds.SA_MARKETTOP_CHART, arg[0], p현물차트, arg);
-            if ((PacketIds.CQ_SPOTCHART_DAY01 <= id && id <= PacketIds.CQ_SPOTCHART_DAYEND) || (PacketIds.CQ_SPOTCHART_MON01 <= id && id <= PacketIds.CQ_SPOTCHART_MONEND))
+            if (PacketIds.CQ_SPOTCHART_DAY01 <= id && id <= PacketIds.CQ_SPOTCHART_DAYEND)
                 return SaSpotChart.Packet(arSa, id + (PacketIds.SA_SPOTCHART_DAY01 - PacketIds.CQ_SPOTCHART_DAY01), arg[0], p현물차트, arg);
+            if (PacketIds.CQ_SPOTCHART_MON01 <= id && id <= PacketIds.CQ_SPOTCHART_MONEND)
+                return SaSpotChart.Packet(arSa, id + (PacketIds.SA_SPOTCHART_MON01 - PacketIds.CQ_SPOTCHART_MON01), arg[0], p현물차트, arg);
             if (PacketIds.CQ_SPOTCHART_01M01 <= id && id <= PacketIds.CQ_SPOTCHART_01MEND)
                 return SaSpotChart.Packet(arSa, id + (PacketIds.SA_SPOTCHART_01M01 - PacketIds.CQ_SPOTCHART_01M01), arg[0], p현물차트, arg);
             if (PacketIds.CQ_BIDASK_01 <= id && id <= PacketIds.CQ_BIDASK_END)
